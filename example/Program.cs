@@ -83,8 +83,6 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        var table = Find(scene, "Table").GetComponent<TableGenerator>();
-        var view = Find(scene, "OrbitalView");
         GameObject target = words.Length > 1 ? Find(scene, words[1]) : null;
         switch (words[0])
         {
@@ -96,15 +94,15 @@ public static class Program
             case "exit": Send<IPointerExitHandler>(target, h => h.OnPointerExit(new PointerEventData())); break;
             case "show": Show(target.transform, 0, output); break;
             case "mouse": Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f); break;
-            case "drag": Send<IDragHandler>(view, h => h.OnDrag(new PointerEventData { delta = new Vector2(float.Parse(words[1]), float.Parse(words[2])) })); break;
-            case "scroll": Send<IScrollHandler>(view, h => h.OnScroll(new PointerEventData { scrollDelta = new Vector2(0f, float.Parse(words[1])) })); break;
+            case "drag": Send<IDragHandler>(Find(scene, "OrbitalView"), h => h.OnDrag(new PointerEventData { delta = new Vector2(float.Parse(words[1]), float.Parse(words[2])) })); break;
+            case "scroll": Send<IScrollHandler>(Find(scene, "OrbitalView"), h => h.OnScroll(new PointerEventData { scrollDelta = new Vector2(0f, float.Parse(words[1])) })); break;
             case "pinch":
                 float from = float.Parse(words[1]), to = float.Parse(words[2]);
                 Input.touches = new[] { new Touch(), new Touch { position = new Vector2(to, 0f), deltaPosition = new Vector2(to - from, 0f) } };
                 break;
             case "select": Find(scene, "Dropdown").GetComponent<TMP_Dropdown>().value = int.Parse(words[1]); break;
-            case "mode": table.SetMode(int.Parse(words[1])); break;
-            case "mono": table.ToggleMonochrome(); break;
+            case "mode": Find(scene, "Table").GetComponent<TableGenerator>().SetMode(int.Parse(words[1])); break;
+            case "mono": Find(scene, "Table").GetComponent<TableGenerator>().ToggleMonochrome(); break;
             case "fullscreen":
                 Find(scene, "FullScreen").GetComponent<FullScreenToggle>().ToggleFullScreen();
                 output.WriteLine($"fullScreen: {Screen.fullScreen}");
