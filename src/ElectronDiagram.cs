@@ -17,7 +17,7 @@ public class ElectronDiagram : MonoBehaviour, IPointerClickHandler
     private List<GameObject> shellObjects = new List<GameObject>();
 
     [SerializeField] private Vector2 tooltipOffset = new Vector2(30f, 30f);
-    [Header("v0.4.4 マウス追従機能")]
+    [Header("マウス追従機能")]
     [SerializeField] private TextMeshProUGUI shellInfoText; // 殻情報を表示するテキスト
 
     private List<CanvasGroup> shellCanvasGroups = new List<CanvasGroup>();
@@ -85,7 +85,6 @@ public class ElectronDiagram : MonoBehaviour, IPointerClickHandler
             shellRadii.Add(radius);
 
             // 円周軌道（リング）の生成
-            float orbitRadius = radius;
             if (ringPrefab != null)
             {
                 GameObject ring = Instantiate(ringPrefab, shellMaster.transform);
@@ -108,7 +107,7 @@ public class ElectronDiagram : MonoBehaviour, IPointerClickHandler
                 {
                     // Even spacing from angle 0 on +x. With 8 electrons they sit 45° apart.
                     float angle = e * (Mathf.PI * 2f / electronCount);
-                    Vector3 pos = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * orbitRadius;
+                    Vector3 pos = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * radius;
 
                     GameObject electron = Instantiate(electronPrefab, shellMaster.transform);
                     electron.GetComponent<RectTransform>().anchoredPosition = pos;
