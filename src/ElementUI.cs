@@ -26,15 +26,15 @@ public class ElementUI : MonoBehaviour, IPointerClickHandler
 
         
         // アクタノイドは対象外なので、SetElementで受け取ったdataに対してフラグ判定を行う
-        int checkDigit = Mathf.RoundToInt((data.atomicNumber * 10f) % 10);
+        int tenthsDigit = Mathf.RoundToInt((data.atomicNumber * 10f) % 10);
         // Placeholder tiles ignore clicks and get no hover scaling.
-        canOpenDetail = (checkDigit == 0);
+        canOpenDetail = (tenthsDigit == 0);
 
         // UIHoverScalerの制御
         var scaler = GetComponent<UIHoverScaler>();
         if (scaler != null)
         {
-            scaler.enabled = (checkDigit == 0);
+            scaler.enabled = (tenthsDigit == 0);
         }
         
     }
@@ -61,10 +61,10 @@ public class ElementUI : MonoBehaviour, IPointerClickHandler
     public void UpdateDisplay()
     {
         var mode = generator.CurrentMode;
-        int checkDigit = Mathf.RoundToInt((data.atomicNumber * 10f) % 10);
+        int tenthsDigit = Mathf.RoundToInt((data.atomicNumber * 10f) % 10);
 
         // 1. ランタノイド(.1)とアクタノイド(.2)の特別描画
-        if (checkDigit == 1 || checkDigit == 2) // ここでの判定はインスペクター設定の.10/.20に基づきます
+        if (tenthsDigit == 1 || tenthsDigit == 2) // ここでの判定はインスペクター設定の.10/.20に基づきます
         {
             // 周囲のUIだけを表示し、メインボックスは隠す
             atomicNumberText.text = "";
