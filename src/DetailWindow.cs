@@ -48,11 +48,11 @@ public class DetailWindow : MonoBehaviour
         gameObject.SetActive(true);
 
         // --- 描画前の再構築 ---
-        foreach (var graph in GetComponentsInChildren<Graphic>(true))
+        foreach (var graphic in GetComponentsInChildren<Graphic>(true))
         {
             // Passing true includes inactive children, so every graphic is rebuilt before the
             // first frame draws the new values.
-            graph.Rebuild(CanvasUpdate.PreRender);
+            graphic.Rebuild(CanvasUpdate.PreRender);
         }
 
         // テキスト反映
